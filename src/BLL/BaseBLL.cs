@@ -1,0 +1,11 @@
+using BeldaVel.Modelos;
+
+namespace BeldaVel.BLL
+{
+    public abstract class BaseBLL
+    {
+        protected BaseBLL()
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace BeldaVel.Modelos
+{
+    public class BaseInformation
+    {
+        public BaseInformation()
+        {
+
+        }
+    }
+}

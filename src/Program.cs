@@ -1,0 +1,20 @@
+using System;
+using System.Windows.Forms;
+
+namespace BeldaVel
+{
+    static class Program
+    {
+        /// <summary>
+        /// Ponto de entrada principal para o aplicativo.
+        /// </summary>
+        [STAThread]
+        static void Main()
+        {
+            // Both calls must come before the first form is created.
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.Run(new Forms.fpLogin());
+        }
+    }
+}
