@@ -7,7 +7,6 @@ using System.Text;
 using System.Security.Cryptography;
 using Microsoft.Win32;
 using Tamir.SharpSsh;
-using Tamir.SharpSsh.jsch;
 using System.Security;
 using System.Security.Principal;
 using BeldaVel.BLL;

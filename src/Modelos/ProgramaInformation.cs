@@ -1,4 +1,3 @@
-using BeldaVel.BLL;
 using System.Data;
 using System.Xml.Serialization;
 using System.Windows.Forms;
