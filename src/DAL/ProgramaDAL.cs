@@ -73,17 +73,19 @@ namespace BeldaVel.DAL
 			if (Modelos.ProgramaInformation.dt != null)
 				Modelos.ProgramaInformation.dt.Clear();
 			string[] keys = reg2.GetSubKeyNames();
+			// Taken in saved order (Programa000, Programa001...).
+			Array.Sort(keys);
 			for (int i = 0; i < keys.Length; i++)
 			{
 				Microsoft.Win32.RegistryKey reg3 = reg2.OpenSubKey(keys[i]);
 				if (reg3 != null)
 				{
-					// Value names are looked up in lower case while Gravar writes them
-					// capitalized; registry value names are not case-sensitive.
-					pi.id = reg3.GetValue("id").ToString();
-					pi.nome = reg3.GetValue("nome").ToString();
-					pi.arquivo = reg3.GetValue("arquivo").ToString();
-					pi.posicao = reg3.GetValue("posicao").ToString();
+					// Value names are read as Gravar writes them; under Mono they are
+					// case-sensitive.
+					pi.id = reg3.GetValue("Id").ToString();
+					pi.nome = reg3.GetValue("Nome").ToString();
+					pi.arquivo = reg3.GetValue("Arquivo").ToString();
+					pi.posicao = reg3.GetValue("Posicao").ToString();
 					if ((pi.id != null) && (pi.nome != null) && (pi.posicao != null) && (pi.arquivo != null))
 						Incluir(pi);
 					reg3.Close();

@@ -147,14 +147,16 @@ namespace BeldaVel.DAL
 			if (dt != null)
 				dt.Clear();
 			string[] keys = reg2.GetSubKeyNames();
+			// Taken in saved order (Servidor000, Servidor001...).
+			Array.Sort(keys);
 			for (int i = 0; i < keys.Length; i++)
 			{
 				Microsoft.Win32.RegistryKey reg3 = reg2.OpenSubKey(keys[i]);
 				if (reg3 != null)
 				{
 					object obj = null;
-					si.Server = reg3.GetValue("server").ToString();
-					si.Host = reg3.GetValue("host").ToString();
+					si.Server = reg3.GetValue("Server").ToString();
+					si.Host = reg3.GetValue("Host").ToString();
 					obj = reg3.GetValue("PersonalizarPorta");
 					// A missing PersonalizarPorta value is read as "N", so keys saved without port
 					// settings still load.
