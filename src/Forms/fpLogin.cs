@@ -135,7 +135,10 @@ namespace BeldaVel.Forms
                 {
                     //da leitura da lista de programas do banco de dados
                     //verificar se tem algo novo
+                    string programa = cbPrograma.Text;
                     proBLL.LerFromBD();
+                    //no Mono a lista perde a selecao quando recebe linhas novas
+                    cbPrograma.Text = programa;
                     //se alteradi, atualizar os programas
                     if (ProgramaInformation.dt_alterado)
                     {

@@ -147,6 +147,7 @@ namespace BeldaVel.Forms.Login
             {
                 ((Form)obj).Dispose();
                 obj = null;
+                Application.DoEvents();
             }
             GC.Collect();
             GC.WaitForPendingFinalizers();
