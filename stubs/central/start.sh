@@ -27,7 +27,7 @@ for m in Manager Station Callcenter Client; do
 done
 cp "$libs/Modelos.dll" "$libs/DAL.dll" "$libs/BLL.dll" "$mods"/*.dll "$dir/sftp/dlls/"
 (cd "$dir/sftp/dlls" && echo 500000 > versao.txt && md5sum *.dll > nextiphash.txt)
-chmod -R a+rX "$dir"
+chmod a+rx "$dir" && chmod -R a+rX "$dir/sftp"
 
 # Database
 if ! mariadb-admin --socket="$dir/db.sock" ping >/dev/null 2>&1; then

@@ -1,0 +1,66 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using BeldaVel.BLL;
+using BeldaVel.Forms;
+using BeldaVel.Modelos;
+using Microsoft.Win32;
+using Xunit;
+
+namespace BeldaVel.Tests
+{
+    public class JanelasTests
+    {
+        public JanelasTests()
+        {
+            Ajuda.LimparRegistro();
+        }
+
+        [Fact]
+        public void Login_AbreComOsServidoresSalvosEOProgramaUsadoPorUltimo()
+        {
+            ServidorBLL bll = new ServidorBLL();
+            bll.Ler();
+            bll.Incluir(new ServidorInformation("Matriz", "127.0.0.1", "", "", "", "N", ""));
+            bll.Incluir(new ServidorInformation("Filial", "127.0.0.2", "", "", "", "S", "5000"));
+            bll.Gravar();
+            Registry.CurrentUser.CreateSubKey(@"Software\AlreNex\Programas").SetValue("ProgramaAtual", "AlreNex Station");
+
+            using (fpLogin login = new fpLogin())
+            {
+                ComboBox cbServidor = (ComboBox)Ajuda.Campo(login, "cbServidor");
+                ComboBox cbPrograma = (ComboBox)Ajuda.Campo(login, "cbPrograma");
+
+                Assert.Equal(new[] { "Matriz", "Filial" }, cbServidor.Items.Cast<DataRowView>().Select(r => r["NomeServidor"]));
+                Assert.Equal("Matriz", ServidorInformation.ServidorAtual.Server);
+                Assert.Equal(new[] { "AlreNex Manager", "AlreNex Station", "AlreNex Callcenter" },
+                    cbPrograma.Items.Cast<DataRowView>().Select(r => r["nome"]));
+                Assert.Equal("AlreNex Station", cbPrograma.Text);
+            }
+        }
+
+        [Fact]
+        public void Cancelar_FechaOLoader()
+        {
+            fpLogin login = new fpLogin();
+            login.Show();
+
+            Ajuda.Chamar(login, "btCancelar_Click", login, EventArgs.Empty);
+
+            Assert.True(login.IsDisposed);
+        }
+
+        [Fact]
+        public void Sobre_MostraOTituloEAVersaoDoLoader()
+        {
+            using (fpSobre sobre = new fpSobre("ALRENEX LOADER"))
+            {
+                string[] textos = sobre.Controls.Cast<Control>().Select(c => c.Text).ToArray();
+
+                Assert.Contains("ALRENEX LOADER", textos);
+                Assert.Contains("Versão 1.0.8", textos);
+            }
+        }
+    }
+}
