@@ -41,6 +41,31 @@ namespace BeldaVel.Tests
         }
 
         [Fact]
+        public void Servidores_IncluiEExcluiComDoisCliques()
+        {
+            new ServidorBLL().Ler();
+            using (fpServidores janela = new fpServidores())
+            {
+                janela.Show();
+                ListBox lista = (ListBox)Ajuda.Campo(janela, "lbServidores");
+
+                Ajuda.Chamar(janela, "btIncluir_Click", janela, EventArgs.Empty);
+                ((TextBox)Ajuda.Campo(janela, "tbNome")).Text = "Nova";
+                ((TextBox)Ajuda.Campo(janela, "tbHost")).Text = "127.0.0.1";
+                Ajuda.Chamar(janela, "btIncluir_Click", janela, EventArgs.Empty);
+
+                Assert.Equal(0, lista.SelectedIndex);
+                Assert.Equal("Nova", Registry.CurrentUser.OpenSubKey(@"Software\AlreNex\Servidores\Servidor000").GetValue("Server"));
+
+                Ajuda.Chamar(janela, "btExcluir_Click", janela, EventArgs.Empty);
+                Assert.Equal(1, lista.Items.Count);
+                Ajuda.Chamar(janela, "btExcluir_Click", janela, EventArgs.Empty);
+                Assert.Equal(0, lista.Items.Count);
+                Assert.Empty(Registry.CurrentUser.OpenSubKey(@"Software\AlreNex\Servidores").GetSubKeyNames());
+            }
+        }
+
+        [Fact]
         public void Cancelar_FechaOLoader()
         {
             fpLogin login = new fpLogin();
