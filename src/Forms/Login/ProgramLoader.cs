@@ -147,6 +147,7 @@ namespace BeldaVel.Forms.Login
             {
                 ((Form)obj).Dispose();
                 obj = null;
+                // Under Mono the closed window leaves the screen only when this domain's messages are processed.
                 Application.DoEvents();
             }
             GC.Collect();
