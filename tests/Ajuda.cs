@@ -1,6 +1,8 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
+using System.Windows.Forms;
 using BeldaVel.BLL;
 using BeldaVel.Modelos;
 using Microsoft.Win32;
@@ -40,6 +42,26 @@ namespace BeldaVel.Tests
         public static string Codigo(Action acao)
         {
             return new ErroBLL().LoadRegistro(Assert.ThrowsAny<Exception>(acao)).id;
+        }
+
+        /// <summary>Runs the action and closes each "Aviso" message box that it shows; returns how many there were.</summary>
+        public static int Avisos(Action acao)
+        {
+            int avisos = 0;
+            using (Timer timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += delegate
+                {
+                    foreach (Form aviso in Application.OpenForms.Cast<Form>().Where(f => f.Text == "Aviso").ToArray())
+                    {
+                        avisos++;
+                        aviso.Close();
+                    }
+                };
+                timer.Start();
+                acao();
+            }
+            return avisos;
         }
 
         /// <summary>Empties HKCU\Software\AlreNex (tests/run.sh gives the tests a scratch home, where Mono keeps HKCU).</summary>

@@ -62,6 +62,34 @@ namespace BeldaVel.Tests
                 Ajuda.Chamar(janela, "btExcluir_Click", janela, EventArgs.Empty);
                 Assert.Equal(0, lista.Items.Count);
                 Assert.Empty(Registry.CurrentUser.OpenSubKey(@"Software\AlreNex\Servidores").GetSubKeyNames());
+
+                // Inc then Canc on the empty list: Alt, Exc and Testar stay off, as there is no row.
+                Ajuda.Chamar(janela, "btIncluir_Click", janela, EventArgs.Empty);
+                Ajuda.Avisos(() => Ajuda.Chamar(janela, "btTestar_Click", janela, EventArgs.Empty));
+                Assert.Equal("Inc", ((Button)Ajuda.Campo(janela, "btIncluir")).Text);
+                Assert.False(((Button)Ajuda.Campo(janela, "btExcluir")).Enabled);
+            }
+        }
+
+        [Fact]
+        public void Servidores_SemSelecaoSoAvisaENaoEntraEmModo()
+        {
+            ServidorBLL bll = new ServidorBLL();
+            bll.Ler();
+            bll.Incluir(new ServidorInformation("Matriz", "127.0.0.1", "", "", "", "N", ""));
+            // The active server is not in the list, so the dialog opens with nothing selected.
+            ServidorInformation.SetServidorAtual(new ServidorInformation("Outro", "127.0.0.2", "", "", "", "N", ""));
+            using (fpServidores janela = new fpServidores())
+            {
+                janela.Show();
+                Assert.Equal(-1, ((ListBox)Ajuda.Campo(janela, "lbServidores")).SelectedIndex);
+
+                foreach (string botao in new[] { "btAlterar", "btExcluir", "btTestar" })
+                {
+                    string texto = ((Button)Ajuda.Campo(janela, botao)).Text;
+                    Assert.Equal(1, Ajuda.Avisos(() => Ajuda.Chamar(janela, botao + "_Click", janela, EventArgs.Empty)));
+                    Assert.Equal(texto, ((Button)Ajuda.Campo(janela, botao)).Text);
+                }
             }
         }
 

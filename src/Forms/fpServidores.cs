@@ -172,6 +172,7 @@ namespace BeldaVel.Forms
                 Exception erro = new Exception("MSG90001");
                 erro.Data.Add("AlreNex Error Code", erro.Message);
                 TratarErro(erro);
+                return;
             }
 
             // This uses the same caption-as-state pattern as Incluir: "Alt" starts editing and
@@ -197,7 +198,7 @@ namespace BeldaVel.Forms
                     ServidorInformation actual = new ServidorInformation();
 
                     viejo.Server = this.lbServidores.Text;
-                    viejo.Host = this.lbServidores.SelectedValue.ToString();
+                    viejo.Host = ((DataRowView)this.lbServidores.SelectedItem)["Servidor"].ToString();
                     
                     actual.Server = this.tbNome.Text;
                     actual.Host = this.tbHost.Text;
@@ -233,6 +234,7 @@ namespace BeldaVel.Forms
                 Exception erro = new Exception("MSG90001");
                 erro.Data.Add("AlreNex Error Code", erro.Message);
                 TratarErro(erro);
+                return;
             }
 
             // Deleting takes two steps. The first click only arms it ("OK"), and Canc on btTestar
@@ -289,6 +291,8 @@ namespace BeldaVel.Forms
                 Exception erro = new Exception("MSG90001");
                 erro.Data.Add("AlreNex Error Code", erro.Message);
                 TratarErro(erro);
+                if (btTestar.Text == "Testar")
+                    return;
             }
 
             if (btTestar.Text == "Testar")
@@ -329,6 +333,9 @@ namespace BeldaVel.Forms
                 this.btIncluir.Enabled = this.btAlterar.Enabled = this.btExcluir.Enabled = 
                     btTestar.Enabled = true;
                 this.panel2.Enabled = this.lbServidores.Enabled = true;
+                // As after a delete, edit, delete and test stay disabled while the table is empty.
+                if (dt.Rows.Count == 0)
+                    this.btAlterar.Enabled = this.btExcluir.Enabled = this.btTestar.Enabled = false;
 
                 this.lbServidores.Focus();
             }
