@@ -458,7 +458,12 @@ namespace BeldaVel.Forms
                 }
 
                 //baixa os arquivos que estao desatualizados
-                GetFiles(arqs, di.FullName);
+                if (!GetFiles(arqs, di.FullName))
+                {
+                    Exception erroBaixar = new Exception("MSG90011");
+                    erroBaixar.Data.Add("AlreNex Error Code", erroBaixar.Message);
+                    throw erroBaixar;
+                }
             }
             else
             {
@@ -520,7 +525,9 @@ namespace BeldaVel.Forms
 
         public void GravarProgramaAtual(string programa)
         {
-            RegistryKey regkey = Registry.CurrentUser.OpenSubKey("Software", true).CreateSubKey("AlreNex");
+            RegistryKey regsoftware = Registry.CurrentUser.OpenSubKey("Software", true);
+            RegistryKey regkey = regsoftware.CreateSubKey("AlreNex");
+            regsoftware.Close();
             if (regkey == null)
             {
                 return;
@@ -529,6 +536,7 @@ namespace BeldaVel.Forms
             RegistryKey regkeyp = regkey.CreateSubKey("Programas");
             if (regkeyp == null)
             {
+                regkey.Close();
                 return;
             }            
 
@@ -820,7 +828,9 @@ namespace BeldaVel.Forms
         public string LerProgramaAtual()
         {
             string programa = "";
-            RegistryKey regkey = Registry.CurrentUser.OpenSubKey("Software", true).CreateSubKey("AlreNex");
+            RegistryKey regsoftware = Registry.CurrentUser.OpenSubKey("Software", true);
+            RegistryKey regkey = regsoftware.CreateSubKey("AlreNex");
+            regsoftware.Close();
             if (regkey == null)
             {
                 return programa;
@@ -829,6 +839,7 @@ namespace BeldaVel.Forms
             RegistryKey regkeyp = regkey.CreateSubKey("Programas");
             if (regkeyp == null)
             {
+                regkey.Close();
                 return programa;
             }
 
