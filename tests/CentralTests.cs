@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using BeldaVel.BLL;
+using BeldaVel.DAL.Funcoes;
 using BeldaVel.Forms;
 using BeldaVel.Modelos;
 using Xunit;
@@ -41,6 +42,11 @@ namespace BeldaVel.Tests
 
             Assert.Equal("100008", ve.ver_loader_db);
             Assert.Equal(500000, ve.VersaoManagerInt);
+
+            // A query after a procedure call on the same connection object is sent as plain SQL.
+            DBConnect db = new DBConnect();
+            Assert.ThrowsAny<Exception>(() => db.ExecutarSP("sp_inexistente", null));
+            Assert.Equal("500000", db.executar("select ver_mgr from n_ver").Rows[0][0].ToString());
         }
 
         [Fact]

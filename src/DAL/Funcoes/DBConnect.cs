@@ -33,6 +33,9 @@ namespace BeldaVel.DAL.Funcoes
                 // to the current _cn.
                 conectar();
 
+                if (_cn == null)
+                    return dt;
+
                 if (_da == null)
                 {
                     _da = new MySqlDataAdapter();
@@ -75,10 +78,15 @@ namespace BeldaVel.DAL.Funcoes
                 if (ServidorInformation.ServidorAtual == null)
                 {
                     if (_cn != null)
+                    {
+                        _cn.Close();
                         _cn = null;
+                    }
                 }
                 else if (_cn == null || ServidorInformation.ServidorAtualAlterado)
                 {
+                    if (_cn != null)
+                        _cn.Close();
                     _cn = new MySqlConnection(ServidorInformation.ServidorAtual.ConnectionString);
 
                     ServidorInformation.SetServidorAtualAlterado(false);
@@ -104,6 +112,8 @@ namespace BeldaVel.DAL.Funcoes
                 {
                     if (_cn == null || ServidorInformation.ServidorAtualAlterado)
                     {
+                        if (_cn != null)
+                            _cn.Close();
                         _cn = new MySqlConnection(ServidorInformation.ServidorAtual.ConnectionString);
 
                         ServidorInformation.SetServidorAtualAlterado(false);
@@ -159,8 +169,8 @@ namespace BeldaVel.DAL.Funcoes
 
         /// <summary>
         /// Returns an empty table when there is no connection. After the first call the adapter is
-        /// reused with only its command text swapped, so it stays bound to the _cn that existed
-        /// then, even if _cn was later rebuilt.
+        /// reused with its command set back to plain text on the current _cn, even after an
+        /// ExecutarSP call or a rebuilt _cn.
         /// </summary>
         public DataTable executar(String cmd_sql)
         {
@@ -182,6 +192,8 @@ namespace BeldaVel.DAL.Funcoes
                     else
                     {
                         _da.SelectCommand.CommandText = cmd_sql;
+                        _da.SelectCommand.CommandType = CommandType.Text;
+                        _da.SelectCommand.Connection = _cn;
                     }
 
                     _da.Fill(dt);
