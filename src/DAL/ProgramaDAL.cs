@@ -31,12 +31,17 @@ namespace BeldaVel.DAL
 
 		public void Gravar()
 		{
-			Microsoft.Win32.RegistryKey reg1 = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software", true).CreateSubKey("AlreNex");
+			Microsoft.Win32.RegistryKey regsoftware = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software", true);
+			Microsoft.Win32.RegistryKey reg1 = regsoftware.CreateSubKey("AlreNex");
+			regsoftware.Close();
 			if (reg1 == null)
 				return;
 			Microsoft.Win32.RegistryKey reg2 = reg1.CreateSubKey("Programas");
 			if (reg2 == null)
+			{
+				reg1.Close();
 				return;
+			}
 			string[] keys = reg2.GetSubKeyNames();
 			// Old subkeys are removed before saving so the registry holds exactly the current
 			// table.
@@ -63,12 +68,17 @@ namespace BeldaVel.DAL
 
 		public void Ler()
 		{
-			Microsoft.Win32.RegistryKey reg1 = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software", true).CreateSubKey("AlreNex");
+			Microsoft.Win32.RegistryKey regsoftware = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software", true);
+			Microsoft.Win32.RegistryKey reg1 = regsoftware.CreateSubKey("AlreNex");
+			regsoftware.Close();
 			if (reg1 == null)
 				return;
 			Microsoft.Win32.RegistryKey reg2 = reg1.CreateSubKey("Programas");
 			if (reg2 == null)
+			{
+				reg1.Close();
 				return;
+			}
 			Modelos.ProgramaInformation pi = new Modelos.ProgramaInformation();
 			if (Modelos.ProgramaInformation.dt != null)
 				Modelos.ProgramaInformation.dt.Clear();
@@ -112,6 +122,9 @@ namespace BeldaVel.DAL
 			Funcoes.DBConnect db = new Funcoes.DBConnect();
 			string sql = "select id, nome, arquivo, posicao from n_programas_view";
 			DataTable dt2 = db.executar(sql);
+			// The key is checked only at EndLoadData, once every row holds the view's id, so ids
+			// that come back in another order do not collide halfway through.
+			Modelos.ProgramaInformation.dt.BeginLoadData();
 			// Rows are matched by index with the view's result. Missing rows are copied from the
 			// view, and extra rows are removed from the end.
 			while (Modelos.ProgramaInformation.dt.Rows.Count < dt2.Rows.Count)
@@ -148,6 +161,7 @@ namespace BeldaVel.DAL
 					row.AcceptChanges();
 				}
 			}
+			Modelos.ProgramaInformation.dt.EndLoadData();
 		}
 	}
 }

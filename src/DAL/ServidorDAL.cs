@@ -98,12 +98,17 @@ namespace BeldaVel.DAL
 
 		public void Gravar()
 		{
-			Microsoft.Win32.RegistryKey reg1 = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software", true).CreateSubKey("AlreNex");
+			Microsoft.Win32.RegistryKey regsoftware = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software", true);
+			Microsoft.Win32.RegistryKey reg1 = regsoftware.CreateSubKey("AlreNex");
+			regsoftware.Close();
 			if (reg1 == null)
 				return;
 			Microsoft.Win32.RegistryKey reg2 = reg1.CreateSubKey("Servidores");
 			if (reg2 == null)
+			{
+				reg1.Close();
 				return;
+			}
 			string[] keys = reg2.GetSubKeyNames();
 			// Every existing subkey is deleted first so that removed servers do not come back on
 			// the next Ler.
@@ -135,12 +140,17 @@ namespace BeldaVel.DAL
 
 		public void Ler()
 		{
-			Microsoft.Win32.RegistryKey reg1 = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software", true).CreateSubKey("AlreNex");
+			Microsoft.Win32.RegistryKey regsoftware = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software", true);
+			Microsoft.Win32.RegistryKey reg1 = regsoftware.CreateSubKey("AlreNex");
+			regsoftware.Close();
 			if (reg1 == null)
 				return;
 			Microsoft.Win32.RegistryKey reg2 = reg1.CreateSubKey("Servidores");
 			if (reg2 == null)
+			{
+				reg1.Close();
 				return;
+			}
 			// One instance is reused for every subkey; Incluir copies its fields into a new row,
 			// so reuse is harmless.
 			Modelos.ServidorInformation si = new Modelos.ServidorInformation();
