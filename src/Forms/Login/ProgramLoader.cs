@@ -27,7 +27,7 @@ namespace BeldaVel.Forms.Login
         private String _path;
         private String _versao;
         private Type _tipo;
-        private System.Reflection.ConstructorInfo ci;
+        private ConstructorInfo ci;
         private Object obj;
         public bool sair = false;
 
@@ -90,32 +90,28 @@ namespace BeldaVel.Forms.Login
                 if (asm_manager == null)
                     asm_manager = Assembly.LoadFrom(MANAGER_DLL);
 
-                String clsname = "AlreNex_Manager.Principal";
-                _tipo = asm_manager.GetType(clsname);
+                _tipo = asm_manager.GetType("AlreNex_Manager.Principal");
             }
             else if (_programa == "AlreNex Station")
             {
                 if (asm_station == null)
                     asm_station = Assembly.LoadFrom(STATION_DLL);
 
-                String clsname = "AlreNex_Station.fpStation";
-                _tipo = asm_station.GetType(clsname);
+                _tipo = asm_station.GetType("AlreNex_Station.fpStation");
             }
             else if (_programa == "AlreNex Callcenter")
             {
                 if (asm_call == null)
                     asm_call = Assembly.LoadFrom(CALL_DLL);
 
-                String clsname = "AlreNex_Callcenter.Principal";
-                _tipo = asm_call.GetType(clsname);
+                _tipo = asm_call.GetType("AlreNex_Callcenter.Principal");
             }
             else
             {
                 if (asm_client == null)
                     asm_client = Assembly.LoadFrom(CLIENT_DLL);
 
-                String clsname = "AlreNex_Client.Principal";
-                _tipo = asm_client.GetType(clsname);
+                _tipo = asm_client.GetType("AlreNex_Client.Principal");
             }
 
             // The module version decides the constructor signature. At 201005 or above the main
@@ -141,9 +137,8 @@ namespace BeldaVel.Forms.Login
         /// </summary>
         public void IniciarPrograma()
         {
-            DialogResult dr = DialogResult.Retry;
-            dr = ((Form)obj).ShowDialog();
-            if (((Form)obj) != null)
+            DialogResult dr = ((Form)obj).ShowDialog();
+            if (obj != null)
             {
                 ((Form)obj).Dispose();
                 obj = null;
