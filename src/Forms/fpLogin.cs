@@ -33,7 +33,7 @@ namespace BeldaVel.Forms
         private Label lbServidor;
         private Button btServidores;
         private ComboBox cbPrograma;
-        private Label label1;
+        private Label lbPrograma;
         private GroupBox gbLogin;
         private CheckBox ckbDLLProjeto;
 
@@ -156,16 +156,16 @@ namespace BeldaVel.Forms
                 //CHECAR PERMISSAO e se a versao do programa permite a utilizacao
                 if (!PermissaoInformation.TemAcesso(cbPrograma.SelectedValue.ToString()))
                 {
-                    Exception ex1 = new Exception("MSG90021");
-                    ex1.Data.Add("AlreNex Error Code", ex1.Message);
-                    throw ex1;
+                    Exception ex = new Exception("MSG90021");
+                    ex.Data.Add("AlreNex Error Code", ex.Message);
+                    throw ex;
                 }
 
                 if (ServidorInformation.ServidorAtual.PersonalizarPorta == "S" && ve.VersaoManagerInt <= 201004)
                 {
-                    Exception ex1 = new Exception("MSG90012");
-                    ex1.Data.Add("AlreNex Error Code", ex1.Message);
-                    throw ex1;
+                    Exception ex = new Exception("MSG90012");
+                    ex.Data.Add("AlreNex Error Code", ex.Message);
+                    throw ex;
                 }
 
                 if (ckbDLLProjeto.Checked)
@@ -316,11 +316,9 @@ namespace BeldaVel.Forms
                         AppDomain.Unload(dominio);
                     }
 
-                    string basePath = AppDomain.CurrentDomain.BaseDirectory;
-
                     ads = new AppDomainSetup();
                     ads.ApplicationName = appName;
-                    ads.ApplicationBase = basePath;
+                    ads.ApplicationBase = AppDomain.CurrentDomain.BaseDirectory;
                     ads.PrivateBinPath = AppDomain.CurrentDomain.BaseDirectory;
                     ads.PrivateBinPathProbe = AppDomain.CurrentDomain.BaseDirectory;
                     ads.ConfigurationFile = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
@@ -333,7 +331,7 @@ namespace BeldaVel.Forms
                 ProgramLoader program = (ProgramLoader)dominio.CreateInstanceAndUnwrap("AlreNex Loader",
                                                                        "BeldaVel.Forms.Login.ProgramLoader",
                                                                         true,
-                                                                        (BindingFlags)0,
+                                                                        BindingFlags.Default,
                                                                         null,
                                                                         
                                                                         new object[] {ServidorInformation.ServidorAtual,
@@ -369,10 +367,10 @@ namespace BeldaVel.Forms
         private void BaixarDlls()
         {                        
             String dirPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\NextIp";
-            DirectoryInfo DI = new DirectoryInfo(dirPath);
-            if (!DI.Exists)
+            DirectoryInfo diNextIp = new DirectoryInfo(dirPath);
+            if (!diNextIp.Exists)
             {
-                DI.Create();
+                diNextIp.Create();
             }
 
             // Baixar Arquivo Versao e Checksum
@@ -381,15 +379,15 @@ namespace BeldaVel.Forms
                                 @"dlls/nextiphash.txt"                                
                              };
                                         
-            GetFiles(files, DI.FullName);
+            GetFiles(files, diNextIp.FullName);
 
-            FileInfo arquivo_versao = new FileInfo(DI.FullName + @"\versao.txt");
+            FileInfo arquivo_versao = new FileInfo(diNextIp.FullName + @"\versao.txt");
             if (!arquivo_versao.Exists)
             {
                 throw new Exception("Arquivo de versão não localizado!");
             }
 
-            FileInfo arquivo_dlls = new FileInfo(DI.FullName + @"\nextiphash.txt");
+            FileInfo arquivo_dlls = new FileInfo(diNextIp.FullName + @"\nextiphash.txt");
             if (!arquivo_dlls.Exists)
             {
                 throw new Exception("Relação de arquivos não localizada!");
@@ -421,8 +419,8 @@ namespace BeldaVel.Forms
             dt1.Columns.Add("ok");            
 
             //caminho arquivos 
-            string raizVersoes = DI.FullName.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
-            string caminhoVersao = DI.FullName + @"\" + strVersao;
+            string raizVersoes = diNextIp.FullName.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            string caminhoVersao = diNextIp.FullName + @"\" + strVersao;
             if (!Path.GetFullPath(caminhoVersao).StartsWith(raizVersoes, StringComparison.OrdinalIgnoreCase))
             {
                 throw new Exception("Versão inválida!");
@@ -431,13 +429,13 @@ namespace BeldaVel.Forms
             ver_new = strVersao;
             ver_new_path = caminhoVersao;
 
-            DirectoryInfo di = new DirectoryInfo(ver_new_path);
-            if (!di.Exists)
+            DirectoryInfo diVersao = new DirectoryInfo(ver_new_path);
+            if (!diVersao.Exists)
             {
-                di.Create();
+                diVersao.Create();
             }
 
-            FileInfo[] fi = di.GetFiles();
+            FileInfo[] fi = diVersao.GetFiles();
             for (int i = 0; i < lista_arquivos.Count; i++)
             {
                 string[] parametros = lista_arquivos[i].ToString().Split(new string[] { "  " }, StringSplitOptions.RemoveEmptyEntries);
@@ -458,7 +456,7 @@ namespace BeldaVel.Forms
                 }
 
                 //baixa os arquivos que estao desatualizados
-                if (!GetFiles(arqs, di.FullName))
+                if (!GetFiles(arqs, diVersao.FullName))
                 {
                     Exception erroBaixar = new Exception("MSG90011");
                     erroBaixar.Data.Add("AlreNex Error Code", erroBaixar.Message);
@@ -585,9 +583,9 @@ namespace BeldaVel.Forms
                 }
                 else
                 {
-                    Exception erroAutenticar1 = new Exception("MSG90013");
-                    erroAutenticar1.Data.Add("AlreNex Error Code", erroAutenticar1.Message);
-                    throw erroAutenticar1;
+                    Exception erroAutenticar = new Exception("MSG90013");
+                    erroAutenticar.Data.Add("AlreNex Error Code", erroAutenticar.Message);
+                    throw erroAutenticar;
                 }
             }
             else
@@ -609,7 +607,7 @@ namespace BeldaVel.Forms
                 confere = true;
                 PermissaoInformation.id_usuarioatual = user.id;
                 PermissaoInformation.admin = user.admin;
-                PermissaoInformation.acesso = Convert.ToUInt32(user.acesso);
+                PermissaoInformation.acesso = user.acesso;
             }
 
             return confere;
@@ -642,7 +640,7 @@ namespace BeldaVel.Forms
             this.lbServidor = new System.Windows.Forms.Label();
             this.btServidores = new System.Windows.Forms.Button();
             this.cbPrograma = new System.Windows.Forms.ComboBox();
-            this.label1 = new System.Windows.Forms.Label();
+            this.lbPrograma = new System.Windows.Forms.Label();
             this.gbLogin = new System.Windows.Forms.GroupBox();
             this.ckbDLLProjeto = new System.Windows.Forms.CheckBox();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
@@ -751,18 +749,18 @@ namespace BeldaVel.Forms
             this.cbPrograma.Size = new System.Drawing.Size(134, 21);
             this.cbPrograma.TabIndex = 8;
             //
-            // label1
+            // lbPrograma
             //
-            this.label1.Location = new System.Drawing.Point(6, 98);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(58, 16);
-            this.label1.TabIndex = 7;
-            this.label1.Text = "Programa";
+            this.lbPrograma.Location = new System.Drawing.Point(6, 98);
+            this.lbPrograma.Name = "lbPrograma";
+            this.lbPrograma.Size = new System.Drawing.Size(58, 16);
+            this.lbPrograma.TabIndex = 7;
+            this.lbPrograma.Text = "Programa";
             //
             // gbLogin
             //
             this.gbLogin.Controls.Add(this.cbPrograma);
-            this.gbLogin.Controls.Add(this.label1);
+            this.gbLogin.Controls.Add(this.lbPrograma);
             this.gbLogin.Controls.Add(this.cbServidor);
             this.gbLogin.Controls.Add(this.tbSenha);
             this.gbLogin.Controls.Add(this.tbUsuario);
@@ -820,7 +818,6 @@ namespace BeldaVel.Forms
 
         #endregion
 
-        #region Code
         /// <summary>
         /// Le o Programa Atual no Registry do Windows
         /// </summary>
@@ -948,6 +945,5 @@ namespace BeldaVel.Forms
                 btOk.Enabled = false;
             }
         }        
-        #endregion
     }
 }
