@@ -74,7 +74,7 @@ namespace BeldaVel.Forms
                     this.tbHost.Text = row["Servidor"].ToString();
                     // The flag is stored as "S"/"N". Any other value, including empty, reads as
                     // unchecked.
-                    this.ckbPersonalPortas.Checked = (row["PersonalizarPorta"].ToString() == "S" ? true : false);
+                    this.ckbPersonalPortas.Checked = (row["PersonalizarPorta"].ToString() == "S");
                     // The stored port is shown only when customising is on, so a leftover port on
                     // an "N" row is hidden.
                     this.tbPortaInicial.Text = (this.ckbPersonalPortas.Checked ? row["PortaInicial"].ToString() : "");
@@ -130,18 +130,18 @@ namespace BeldaVel.Forms
                     // failed validation leaves the user editing.
                     this.panel1.Enabled = false;
 
-                    ServidorInformation actual = new ServidorInformation();
+                    ServidorInformation novo = new ServidorInformation();
 
-                    actual.Server = this.tbNome.Text;
-                    actual.Host = this.tbHost.Text;
-                    actual.PersonalizarPorta = this.ckbPersonalPortas.Checked? "S": "N";
-                    actual.PortaInicial = (this.ckbPersonalPortas.Checked ? tbPortaInicial.Text : "");
+                    novo.Server = this.tbNome.Text;
+                    novo.Host = this.tbHost.Text;
+                    novo.PersonalizarPorta = this.ckbPersonalPortas.Checked? "S": "N";
+                    novo.PortaInicial = (this.ckbPersonalPortas.Checked ? tbPortaInicial.Text : "");
 
-                    srvBLL.Incluir(actual);
+                    srvBLL.Incluir(novo);
 
                     // The new server is selected before Gravar so the list shows and loads the new
                     // row.
-                    lbServidores.SelectedValue = actual.Server;
+                    lbServidores.SelectedValue = novo.Server;
                     srvBLL.Gravar();
 
                     btIncluir.Text = "Inc";
@@ -194,18 +194,18 @@ namespace BeldaVel.Forms
                 {
                     this.panel1.Enabled = false;
 
-                    ServidorInformation viejo = new ServidorInformation();
-                    ServidorInformation actual = new ServidorInformation();
+                    ServidorInformation atual = new ServidorInformation();
+                    ServidorInformation novo = new ServidorInformation();
 
-                    viejo.Server = this.lbServidores.Text;
-                    viejo.Host = ((DataRowView)this.lbServidores.SelectedItem)["Servidor"].ToString();
+                    atual.Server = this.lbServidores.Text;
+                    atual.Host = ((DataRowView)this.lbServidores.SelectedItem)["Servidor"].ToString();
                     
-                    actual.Server = this.tbNome.Text;
-                    actual.Host = this.tbHost.Text;
-                    actual.PersonalizarPorta = this.ckbPersonalPortas.Checked ? "S" : "N";
-                    actual.PortaInicial = (this.ckbPersonalPortas.Checked ? tbPortaInicial.Text : "");
+                    novo.Server = this.tbNome.Text;
+                    novo.Host = this.tbHost.Text;
+                    novo.PersonalizarPorta = this.ckbPersonalPortas.Checked ? "S" : "N";
+                    novo.PortaInicial = (this.ckbPersonalPortas.Checked ? tbPortaInicial.Text : "");
 
-                    srvBLL.Alterar(viejo, actual);
+                    srvBLL.Alterar(atual, novo);
                     srvBLL.Gravar();
 
                     this.btAlterar.Text = "Alt";
@@ -250,22 +250,22 @@ namespace BeldaVel.Forms
             #region Saída
             else
             {
-                ServidorInformation viejo = new ServidorInformation();
+                ServidorInformation servidor = new ServidorInformation();
 
                 // The old index is kept so the selection stays near the deleted row. For example,
                 // with 3 items, deleting index 2 leaves 2 items, so index 1 is selected.
-                int vNum = this.lbServidores.SelectedIndex;
-                viejo.Server = this.lbServidores.SelectedValue.ToString();
+                int indice = this.lbServidores.SelectedIndex;
+                servidor.Server = this.lbServidores.SelectedValue.ToString();
 
-                srvBLL.Excluir(viejo);
+                srvBLL.Excluir(servidor);
                 srvBLL.Gravar();
 
                 // Resetting to -1 first makes SelectedValueChanged fire even when the new index
                 // equals the old one, so the fields reload from the row that moved into that slot.
                 this.lbServidores.SelectedIndex = -1;
                 if (lbServidores.Items.Count > 0)
-                    lbServidores.SelectedIndex = ((vNum < lbServidores.Items.Count)
-                        ? vNum : lbServidores.Items.Count - 1);
+                    lbServidores.SelectedIndex = ((indice < lbServidores.Items.Count)
+                        ? indice : lbServidores.Items.Count - 1);
 
                 this.btExcluir.Text = "Exc";
 
