@@ -9,8 +9,8 @@ namespace BeldaVel.BLL.Funcoes
         /// </summary>
         public void desconectarpool()
         {
-            DBConnect dbBll = new DBConnect();
-            dbBll.desconectarpool();
+            DBConnect db = new DBConnect();
+            db.desconectarpool();
         }
     }
 }
