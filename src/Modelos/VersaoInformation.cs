@@ -27,10 +27,10 @@ namespace BeldaVel.Modelos
         {
             get
             {
-                int c = versao_loader / 100000;
-                int b = (versao_loader / 1000) % 100;
-                int a = versao_loader % 1000;
-                return String.Format("{0}.{1}.{2}", c, b, a);
+                int major = versao_loader / 100000;
+                int minor = (versao_loader / 1000) % 100;
+                int patch = versao_loader % 1000;
+                return String.Format("{0}.{1}.{2}", major, minor, patch);
             }
         }
     }
